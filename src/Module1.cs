@@ -1,0 +1,16 @@
+namespace VistaFX
+{
+	using System;
+	using System.Runtime.InteropServices;
+
+	// The Win32 calls that NotificationPanel uses to read the screen's DPI.
+	internal static class Module1
+	{
+		[DllImport("user32.dll")]
+		public static extern IntPtr GetDC(int hwnd);
+
+		// nIndex 88 is LOGPIXELSX, 90 is LOGPIXELSY.
+		[DllImport("gdi32.dll")]
+		public static extern int GetDeviceCaps(IntPtr hdc, int nIndex);
+	}
+}
