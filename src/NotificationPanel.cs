@@ -69,11 +69,11 @@ namespace VistaFX
 			// Show subtracts this width and height so the panel's corner meets the work-area edge.
 			this.infoTip.Width = 260;
 			this.infoTip.Height = 65;
-			IntPtr intPtr = Module1.GetDC(0);
+			IntPtr intPtr = NativeMethods.GetDC(0);
 			// These readings are the divisors Show uses to scale the bottom-right position, so
 			// they must be non-zero.
-			this.dpiX = Module1.GetDeviceCaps(intPtr, 88);
-			this.dpiY = Module1.GetDeviceCaps(intPtr, 90);
+			this.dpiX = NativeMethods.GetDeviceCaps(intPtr, 88);
+			this.dpiY = NativeMethods.GetDeviceCaps(intPtr, 90);
 		}
 
 		public void Show()

@@ -4,7 +4,7 @@ namespace VistaFX
 	using System.Runtime.InteropServices;
 
 	// The Win32 calls that NotificationPanel uses to read the screen's DPI.
-	internal static class Module1
+	internal static class NativeMethods
 	{
 		[DllImport("user32.dll")]
 		public static extern IntPtr GetDC(int hwnd);
