@@ -69,11 +69,11 @@ namespace VistaFX
 			// Show subtracts this width and height so the panel's corner meets the work-area edge.
 			this.infoTip.Width = 260;
 			this.infoTip.Height = 65;
-			IntPtr intPtr = NativeMethods.GetDC(0);
+			IntPtr deviceContext = NativeMethods.GetDC(0);
 			// These readings are the divisors Show uses to scale the bottom-right position, so
 			// they must be non-zero.
-			this.dpiX = NativeMethods.GetDeviceCaps(intPtr, 88);
-			this.dpiY = NativeMethods.GetDeviceCaps(intPtr, 90);
+			this.dpiX = NativeMethods.GetDeviceCaps(deviceContext, 88);
+			this.dpiY = NativeMethods.GetDeviceCaps(deviceContext, 90);
 		}
 
 		public void Show()
@@ -83,29 +83,26 @@ namespace VistaFX
 			if (screen.X > 0)
 			{
 				//Indicator if the taskbar is at the left of the screen
-				var screenBottom = screen.Bottom;
 				// The left and top branches use working-area pixels as they are, with no DPI
 				// scaling.
-				infoTip.VerticalOffset = screenBottom - infoTip.Height;
+				infoTip.VerticalOffset = screen.Bottom - infoTip.Height;
 				infoTip.HorizontalOffset = screen.Left;
 			}
 			else if (screen.Y > 0)
 			{
 				//Indicator if the taskbar is on the top
 				infoTip.VerticalOffset = screen.Top;
-				var screenRight = screen.Right;
-				infoTip.HorizontalOffset = screenRight - infoTip.Width;
+				infoTip.HorizontalOffset = screen.Right - infoTip.Width;
 			}
 			else
 			{
 				//To determine if there is a toolbar on the bottom
 				int toolbar = 0;
-				System.Drawing.Point bottomPoint = new System.Drawing.Point(0, 0);
-				System.Drawing.Rectangle screenBottom = System.Windows.Forms.Screen.GetBounds(bottomPoint);
+				System.Drawing.Rectangle screenBounds = System.Windows.Forms.Screen.GetBounds(point);
 
 				// The working area reaches the full screen bottom, so 30 pixels are held back
 				// before placing the panel.
-				if (screen.Bottom == screenBottom.Bottom)
+				if (screen.Bottom == screenBounds.Bottom)
 				{
 					toolbar = 30;
 				}
