@@ -9,6 +9,9 @@ namespace VistaFX
 		[DllImport("user32.dll")]
 		public static extern IntPtr GetDC(int hwnd);
 
+		[DllImport("user32.dll")]
+		public static extern int ReleaseDC(int hwnd, IntPtr hdc);
+
 		// nIndex 88 is LOGPIXELSX, 90 is LOGPIXELSY.
 		[DllImport("gdi32.dll")]
 		public static extern int GetDeviceCaps(IntPtr hdc, int nIndex);

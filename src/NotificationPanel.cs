@@ -70,10 +70,11 @@ namespace VistaFX
 			this.infoTip.Width = 260;
 			this.infoTip.Height = 65;
 			IntPtr deviceContext = NativeMethods.GetDC(0);
-			// These readings are the divisors Show uses to scale the bottom-right position, so
+			// These readings are the divisors Show uses to scale each corner position, so
 			// they must be non-zero.
 			this.dpiX = NativeMethods.GetDeviceCaps(deviceContext, 88);
 			this.dpiY = NativeMethods.GetDeviceCaps(deviceContext, 90);
+			NativeMethods.ReleaseDC(0, deviceContext);
 		}
 
 		public void Show()
@@ -83,16 +84,16 @@ namespace VistaFX
 			if (screen.X > 0)
 			{
 				//Indicator if the taskbar is at the left of the screen
-				// The left and top branches use working-area pixels as they are, with no DPI
+				// The left and top branches convert working-area pixels with the bottom branch's DPI
 				// scaling.
-				infoTip.VerticalOffset = screen.Bottom - infoTip.Height;
-				infoTip.HorizontalOffset = screen.Left;
+				infoTip.VerticalOffset = screen.Bottom * 96 / this.dpiY - infoTip.Height;
+				infoTip.HorizontalOffset = screen.Left * 96 / this.dpiX;
 			}
 			else if (screen.Y > 0)
 			{
 				//Indicator if the taskbar is on the top
-				infoTip.VerticalOffset = screen.Top;
-				infoTip.HorizontalOffset = screen.Right - infoTip.Width;
+				infoTip.VerticalOffset = screen.Top * 96 / this.dpiY;
+				infoTip.HorizontalOffset = screen.Right * 96 / this.dpiX - infoTip.Width;
 			}
 			else
 			{
@@ -108,10 +109,10 @@ namespace VistaFX
 				}
 				// Converts device pixels to 96-per-inch WPF units with integer division, so at 144
 				// dpi a bottom of 1040 gives 99840 / 144 = 693. A dpi of zero would throw here.
-				double verticalOffset = (screen.Bottom - toolbar) * 96 / this.dpiX;
+				double verticalOffset = (screen.Bottom - toolbar) * 96 / this.dpiY;
 				this.infoTip.VerticalOffset = verticalOffset - this.infoTip.Height;
 
-				double horizontalOffset = screen.Right * 96 / this.dpiY;
+				double horizontalOffset = screen.Right * 96 / this.dpiX;
 				this.infoTip.HorizontalOffset = horizontalOffset - this.infoTip.Width;
 			}
 
